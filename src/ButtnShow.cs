@@ -26,6 +26,7 @@ public class ButtnShow : MonoBehaviour, IPointerClickHandler
 		if (working)
 		{
 			Debug.Log("Open url: "+url);
+			Application.OpenURL(url);
 		}
 		
 	}

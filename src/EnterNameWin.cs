@@ -100,9 +100,7 @@ public class EnterNameWin : MonoBehaviour
 	{
 		string str = Regex.Replace(s, "\\s+", string.Empty);
 		Debug.Log(str);
-		// The whitespace-free str is only logged; the length check uses s, so a name of three
-		// spaces passes.
-		if (s.Length > 2)
+		if (str.Length > 2)
 		{
 			if (PlayerPrefs.GetString("NamePublic") == string.Empty)
 			{

@@ -186,12 +186,11 @@ public class Generator : MonoBehaviour
 				obj.SetScale();
 			}
 		}
-		// The text shows the old KillCountBefor because the best score is read only on the next
-		// line.
-		TextCountKill.GetComponent<Text>().text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
 		KillCountBefor = PlayerPrefs.GetInt("BestScores");
+		TextCountKill.GetComponent<Text>().text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
 		GameLogic.MouseEnabled = true;   
 		global.points = 0; 
+		global.pointsCL = 0; 
 		global.CountPoints.GetComponent<Text>().text = "0";
 	}
 
@@ -229,6 +228,7 @@ public class Generator : MonoBehaviour
 		KillCountBefor = PlayerPrefs.GetInt("BestScores");
 		GameLogic.MouseEnabled = true;   
 		global.points = 0; 
+		global.pointsCL = 0; 
 		global.CountPoints.GetComponent<Text>().text = "0";
 	}
 
@@ -303,6 +303,11 @@ public class Generator : MonoBehaviour
 			speedGen = speedGen + SpeedPluse;
 			string mm = "0";
 			string ss = "0";
+			if (second == 60) 
+			{
+				minets ++;
+				second = 0;
+			}
 			if (minets < 10)
 			{
 				mm = "0";
@@ -314,13 +319,6 @@ public class Generator : MonoBehaviour
 				ss = "0";
 			}else{
 				ss = string.Empty;
-			}
-			// The padding strings are chosen before the 60-second rollover, so "60" is never shown
-			// but the minute changes one tick late in the text.
-			if (second == 60) 
-			{
-				minets ++;
-				second = 0;
 			}
 			times = mm + minets + ":" + ss + second;
 			// Reschedules itself only while unpaused; once paused the chain ends and resume() must
@@ -503,6 +501,7 @@ public class Generator : MonoBehaviour
 		if (AllTime > PlayerPrefs.GetInt("AllTime"))
 		{
 			PlayerPrefs.SetString("BestTime", times);
+			PlayerPrefs.SetInt("AllTime", AllTime);
 			GameLogic.BestTime = true;
 		} else {
 			GameLogic.BestTime = false;

@@ -105,6 +105,11 @@ public class Interface : MonoBehaviour
 		}
 	}
 
+	public void ChoseFlag(string flag) //выбор флага
+	{
+		GameLogic.flag = flag;
+	}
+
 	public void Quality(int x)
 	{
 		// true also applies the costly settings, such as anti-aliasing, at once.

@@ -90,6 +90,7 @@ public class LeaderBoardSample : MonoBehaviour
 		ListFlag.RemoveRange(0, ListFlag.Count);
 		ListPlatforms.RemoveRange(0, ListPlatforms.Count);
 		ListID.RemoveRange(0, ListID.Count);
+		ListDate.RemoveRange(0, ListDate.Count);
 		// Panel height restarts from zero because renderBoard adds 52 for each row it draws.
 		PanelGroup.GetComponent<RectTransform>().sizeDelta = new Vector2(PanelGroup.GetComponent<RectTransform>().sizeDelta.x, 0);
 
@@ -240,6 +241,12 @@ public class LeaderBoardSample : MonoBehaviour
 			break;
 
 			case sorting.week:
+				for(int i=0; i< count; i++){
+					// Only the week number is compared, as the day case compares the day.
+					if(Week(ListDate[i]) == Week(dateMe)){
+						renderBoard(i);
+					}
+				}
 			break;
 
 			case sorting.yer:
@@ -250,6 +257,10 @@ public class LeaderBoardSample : MonoBehaviour
 				}
 			break;
 		}
+	}
+
+	private int Week(string date){
+		return System.Globalization.CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(Convert.ToDateTime(date), System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
 	}
 
 	/// <summary>
@@ -316,7 +327,7 @@ public class LeaderBoardSample : MonoBehaviour
 				mewTime.GetComponent<Text>().enabled = true;
 				mewTime.GetComponent<Text>().text = ListSeconds[i];
 
-				if(myname == ListID[i]){
+				if(myname == centerDirectly){
 					mewTime.GetComponent<Text>().color = new Color32(0,255,0,255);
 				}
 

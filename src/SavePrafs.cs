@@ -10,7 +10,7 @@ public class SavePrafs : MonoBehaviour {
 	}
 	
 	public void SavePrefsStr(string key){
-		
+		PlayerPrefs.SetString(key, GetComponent<Text>().text);
 	}
 	
 	// Update is called once per frame

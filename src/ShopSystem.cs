@@ -14,7 +14,7 @@ public class ShopSystem : MonoBehaviour
     /// Multiplier keys, index-aligned with costs and with the cost labels. Start reads both arrays
     /// by the index of cost, so cost must not hold more entries than these arrays.
     /// </summary>
-    string[] sharsX = { "bombX", "colorX", "freezX", "blackX", "whiteX", "bomb2X", "r_bombX" };
+    string[] sharsX = { "bombX", "colorX", "freezX", "whiteX", "blackX", "bomb2X", "r_bombX" };
     /// <summary>
     /// Base prices in points. Shown price = base * multiplier, e.g. the bomb pack costs 1000, then
     /// 2000, then 3000.
@@ -125,9 +125,6 @@ public class ShopSystem : MonoBehaviour
                 }                   
             break; 
 
-            // The "white" case uses costs[3] and cost[3], while sharsX[3] is "blackX". Start
-            // therefore labels that slot using blackX, so keep these pairings in step when editing
-            // either array.
             case "white":              
                 if(PlayerPrefs.GetInt("white") < 50)
                 {

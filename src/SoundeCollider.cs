@@ -14,5 +14,9 @@ public class SoundeCollider : MonoBehaviour {
 
 	void OnCollisionEnter2D(Collision2D coll) {
 		float r = Random.Range(0.7f,1.3f);
+		if (Const.SoundCollusion) {
+			AU.pitch = r;
+			AU.Play();
+		}
 	}
 }

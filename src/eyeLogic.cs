@@ -481,7 +481,7 @@ public class eyeLogic : MonoBehaviour {
 		// Only the first 2 impacts per ball play a sound, so a settling pile stays quiet.
 		if (coll.gameObject.name == "Floor") {
 			shpere = action.down;
-			if (countColl < 2) {
+			if (countColl < 2 && Const.SoundCollusion) {
 				m_CollShperes.PlayAudio (3, .3F);	
 				countColl++;
 			}
@@ -490,19 +490,19 @@ public class eyeLogic : MonoBehaviour {
 			shpere = action.down;
 						if(bonus == Bonus.bomb2 && GetComponent<Rigidbody2D>() != null)
 						{
-							if(GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 10){
+							if(GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 10 && Const.SoundCollusion){
 							m_Sounds.PlayAudio (4, .2F);
 							}
 						}
 						if(bonus == Bonus.black && GetComponent<Rigidbody2D>() != null)
 						{
-							if(GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 10){
+							if(GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 10 && Const.SoundCollusion){
 							m_Sounds.PlayAudio (10, .2F);
 							}
 						}
 						// The impact volume falls as the ball sits higher: .3 below y 0, down to
 						// .02 under y 6, and silent from y 6 up.
-						if (countColl < 2) {
+						if (countColl < 2 && Const.SoundCollusion) {
 								if (bonus != Bonus.bomb2 && bonus != Bonus.black) {
 										if (this.gameObject.transform.position.y < 0) {
 												m_CollShperes.PlayAudio (.3F);
@@ -557,8 +557,7 @@ public class eyeLogic : MonoBehaviour {
 						
 						m_KillObjects.PlayAudio();
 						UnityEngine.Debug.Log(name);
-						// This runs only when the ball has no CircleCollider2D.
-						if (gameObject.GetComponents<CircleCollider2D>().Length == 0) {
+						if (gameObject.GetComponents<CircleCollider2D>().Length != 0) {
 								GetComponent<CircleCollider2D> ().enabled = false;
 						}
 						if (GetComponent<Rigidbody2D> () != null) {

@@ -1,0 +1,16 @@
+// Starts the game on the engine stand-in and reads commands from standard input.
+using System;
+
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		Scenes.Start("PlayerPrefs.txt");
+		Console.WriteLine(Commands.Help);
+		string line;
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+		{
+			if (line.Trim() != string.Empty) Commands.Run(line);
+		}
+	}
+}
