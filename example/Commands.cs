@@ -92,7 +92,7 @@ public static class Commands
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>().Where(t => t.enabled && t.text != string.Empty))
 			s.AppendLine("text " + t.name + ": " + t.text);
 		foreach (Image i in UnityEngine.Object.FindObjectsOfType(typeof(Image)).Cast<Image>().Where(i => i.enabled && i.sprite != null))
-			s.AppendLine("image " + i.name + ": " + i.sprite.name);
+			s.AppendLine("image " + i.name + ": " + i.sprite.name + " " + i.sprite.texture.width + "x" + i.sprite.texture.height);
 		GameObject[] spheres = Spheres();
 		for (int i = 0; i < spheres.Length; i++)
 		{

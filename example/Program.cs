@@ -10,7 +10,14 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
-			if (line.Trim() != string.Empty) Commands.Run(line);
+			try
+			{
+				if (line.Trim() != string.Empty) Commands.Run(line);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("cannot do '" + line + "': " + e.Message);
+			}
 		}
 	}
 }

@@ -67,6 +67,7 @@ namespace UnityEngine
 		{
 			var map = new Dictionary<object, object>();
 			GameObject copy = CopyTree(source, map);
+			copy.name = source.name + "(Clone)";
 			foreach (Component c in map.Values.OfType<Component>())
 			{
 				for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
