@@ -77,7 +77,8 @@ namespace UnityEngine
 		static HashSet<Tuple<Collider2D, Collider2D, bool>> contacts = new HashSet<Tuple<Collider2D, Collider2D, bool>>();
 		internal static bool loading;
 		internal static float realTime;
-		static int frame, phase, pendingLevel = -1;
+		internal static int frame;
+		static int phase, pendingLevel = -1;
 		const int Fixed = 0, Update = 1, EndOfFrame = 2, Idle = 3;
 
 		public static void Reset(string prefsPath)

@@ -73,12 +73,15 @@ namespace UnityEngine
 		}
 	}
 
-	// The request completes at construction; yielding it waits one frame.
+	// The request completes at construction; as in Unity, its result shows once it is done: from the
+	// next frame, which a yield of it waits for.
 	public class WWW
 	{
 		readonly byte[] bytes = new byte[0];
+		readonly int frame = Host.frame;
+		string failure;
 		public string url { get; private set; }
-		public string error { get; private set; }
+		public string error { get { return Host.frame > frame ? failure : null; } }
 
 		public WWW(string url) : this(url, null) { }
 
@@ -96,14 +99,14 @@ namespace UnityEngine
 					{
 						response.Content.ReadAsStream().CopyTo(body);
 						bytes = body.ToArray();
-						if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+						if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
 					}
 				}
 			}
-			catch (Exception e) { error = e.Message; }
+			catch (Exception e) { failure = e.Message; }
 		}
 
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public string text { get { return Host.frame > frame ? Encoding.UTF8.GetString(bytes) : string.Empty; } }
 		public string data { get { return text; } }
 		public void LoadImageIntoTexture(Texture2D texture) { texture.LoadPng(bytes); }
 	}
