@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -15,16 +16,15 @@ static class Play
 {
 	public static StringWriter Log;
 
+	// The project's static state as a new process has it.
+	static readonly Dictionary<FieldInfo, object> first = new[] { typeof(GameLogic), typeof(Const), typeof(myUtils) }
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public)).ToDictionary(f => f, f => f.GetValue(null));
+
 	// Requests go to the given proxy; by default to a closed loopback port, so they fail as offline.
 	public static void Start(string prefs = null, string proxy = "http://127.0.0.1:9")
 	{
 		HttpClient.DefaultProxy = new WebProxy(proxy);
-		foreach (Type t in new[] { typeof(GameLogic), typeof(Const), typeof(myUtils) })
-		{
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public))
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			t.TypeInitializer?.Invoke(null, null);
-		}
+		foreach (var field in first) field.Key.SetValue(null, field.Value);
 		Log = new StringWriter();
 		Console.SetOut(Log);
 		Host.Seed(3);
@@ -49,10 +49,10 @@ static class Play
 	public static string Text(string name) { return Get<Text>(name).text; }
 	public static Generator Gen { get { return Get<Generator>("generator"); } }
 
-	// Spheres of one name, set in a touching row (1 apart) at height y, as they would lie after falling.
-	public static GameObject[] Row(float y, params GameObject[] spheres)
+	// Spheres set in a touching row (0.7 apart) above the field, as they would lie after falling.
+	public static GameObject[] Row(params GameObject[] spheres)
 	{
-		for (int i = 0; i < spheres.Length; i++) spheres[i].transform.position = new Vector3(i, y, 0);
+		for (int i = 0; i < spheres.Length; i++) spheres[i].transform.position = new Vector3(0.7f * i, 20, 0);
 		Host.Frame();
 		return spheres;
 	}
