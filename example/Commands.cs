@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -22,7 +23,7 @@ public static class Commands
 				Host.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
 				break;
 			case "call":
-				if (w.Length > 3) target.SendMessage(w[2], Arg(string.Join(" ", w.Skip(3))));
+				if (w.Length > 3) target.SendMessage(w[2], Arg(target, w[2], string.Join(" ", w.Skip(3))));
 				else target.SendMessage(w[2]);
 				break;
 			case "set":
@@ -62,13 +63,14 @@ public static class Commands
 		Host.Frame();
 	}
 
-	// An ARG that names an object passes the object, a number passes the number, else the text.
-	static object Arg(string arg)
+	// The ARG as the method takes it: the object of that name, a number, or the text.
+	static object Arg(GameObject target, string method, string arg)
 	{
-		GameObject go = Host.FindAny(arg);
-		if (go != null) return go;
-		if (int.TryParse(arg, out int i)) return i;
-		if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
+		Type type = target.GetComponents<MonoBehaviour>().SelectMany(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			.Where(m => m.Name == method && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault();
+		if (type == typeof(GameObject)) return Host.FindAny(arg);
+		if (type == typeof(int)) return int.Parse(arg);
+		if (type == typeof(float)) return float.Parse(arg, CultureInfo.InvariantCulture);
 		return arg;
 	}
 

@@ -1,7 +1,7 @@
 // Starts the game on the engine stand-in and reads commands from standard input.
 using System;
 
-public static class Program
+static class Program
 {
 	public static void Main(string[] args)
 	{
