@@ -70,9 +70,11 @@ public class iTween : MonoBehaviour
 		}
 		else
 		{
-			Vector3 amount = new Vector3(Number(args, "x", by ? (kind == Kind.scale ? 1 : 0) : from.x),
-				Number(args, "y", by ? (kind == Kind.scale ? 1 : 0) : from.y), Number(args, "z", by ? (kind == Kind.scale ? 1 : 0) : from.z));
-			to = kind == Kind.shake ? amount : !by ? amount : kind == Kind.scale ? Vector3.Scale(from, amount) : from + amount;
+			// ScaleTo keeps an axis that it is not given; ScaleBy multiplies by 1, RotateAdd and shake add 0.
+			bool keep = kind == Kind.scale && !by;
+			float none = kind == Kind.scale && by ? 1 : 0;
+			Vector3 amount = new Vector3(Number(args, "x", keep ? from.x : none), Number(args, "y", keep ? from.y : none), Number(args, "z", keep ? from.z : none));
+			to = kind == Kind.scale && by ? Vector3.Scale(from, amount) : kind == Kind.rotate ? from + amount : amount;
 		}
 	}
 

@@ -51,9 +51,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? (original as Component).gameObject;
-			GameObject copy = Copy(source, source.transform.position);
-			return original is Component ? copy.components[source.components.IndexOf((Component)original)] : copy;
+			return Copy((GameObject)original, ((GameObject)original).transform.position);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

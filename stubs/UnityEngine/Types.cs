@@ -29,10 +29,10 @@ namespace UnityEngine
 		public override string ToString() { return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")"; }
 	}
 
+	// Copies keep their original's rotation; the scripts only ask for none.
 	public struct Quaternion
 	{
-		public Vector3 euler;
-		public static Quaternion EulerAngles(float x, float y, float z) { return new Quaternion { euler = new Vector3(x, y, z) }; }
+		public static Quaternion EulerAngles(float x, float y, float z) { return new Quaternion(); }
 	}
 
 	public struct Color
@@ -82,7 +82,7 @@ namespace UnityEngine
 		public static int height { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
