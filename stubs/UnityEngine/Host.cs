@@ -157,9 +157,10 @@ namespace UnityEngine
 			Contacts();
 			Resume();
 			phase = Update;
-			foreach (MonoBehaviour mb in Behaviours())
+			MonoBehaviour[] behaviours = Behaviours();
+			foreach (MonoBehaviour mb in behaviours)
 				if (!mb.started && Live(mb)) { mb.started = true; Call(mb, "Start"); }
-			foreach (MonoBehaviour mb in Behaviours())
+			foreach (MonoBehaviour mb in behaviours)
 				if (mb.started && Live(mb)) Call(mb, "Update");
 			foreach (var i in invokes.Where(i => i.Item3 <= Time.time).ToArray())
 			{

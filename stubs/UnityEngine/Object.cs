@@ -175,8 +175,8 @@ namespace UnityEngine
 			}
 			var c = new T { gameObject = this };
 			// A script's public strings, lists and arrays start empty, as Unity's serialization leaves them.
-			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if (c is MonoBehaviour && f.GetValue(c) == null && f.DeclaringType.Assembly != typeof(Object).Assembly)
+			foreach (FieldInfo f in c is MonoBehaviour ? typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public) : new FieldInfo[0])
+				if (f.GetValue(c) == null && f.DeclaringType.Assembly != typeof(Object).Assembly)
 					f.SetValue(c, f.FieldType == typeof(string) ? string.Empty : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0)
 						: f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(f.FieldType) : null);
 			components.Add(c);
