@@ -93,6 +93,8 @@ public static class Commands
 		var s = new StringBuilder();
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>().Where(t => t.enabled && t.text != string.Empty))
 			s.AppendLine("text " + t.name + ": " + t.text);
+		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>().Where(t => !string.IsNullOrEmpty(t.text)))
+			s.AppendLine("popup " + t.name + ": " + t.text);
 		foreach (Image i in UnityEngine.Object.FindObjectsOfType(typeof(Image)).Cast<Image>().Where(i => i.enabled && i.sprite != null))
 			s.AppendLine("image " + i.name + ": " + i.sprite.name + " " + i.sprite.texture.width + "x" + i.sprite.texture.height);
 		GameObject[] spheres = Spheres();

@@ -41,8 +41,7 @@ public class AlphaGroup : MonoBehaviour {
 			if(gameObject.GetComponent<CanvasGroup>().alpha <= colorTo){
 				gameObject.GetComponent<CanvasGroup>().alpha = gameObject.GetComponent<CanvasGroup>().alpha + Time.deltaTime / speed;	
 			}else{
-				// Snaps to 1 when rising and to 0 when falling, whatever colorTo is.
-				gameObject.GetComponent<CanvasGroup>().alpha = 1;
+				gameObject.GetComponent<CanvasGroup>().alpha = colorTo;
 				
 				Destroy(gameObject.GetComponent<AlphaGroup>());
 			}
@@ -51,7 +50,7 @@ public class AlphaGroup : MonoBehaviour {
 			if(gameObject.GetComponent<CanvasGroup>().alpha >= colorTo){
 				gameObject.GetComponent<CanvasGroup>().alpha = gameObject.GetComponent<CanvasGroup>().alpha - Time.deltaTime / speed;	
 			}else{
-				gameObject.GetComponent<CanvasGroup>().alpha = 0;
+				gameObject.GetComponent<CanvasGroup>().alpha = colorTo;
 				
 				Destroy(gameObject.GetComponent<AlphaGroup>());
 			}

@@ -41,6 +41,7 @@ public class ButtnShow : MonoBehaviour, IPointerClickHandler
 		var www = new WWW(url);
 		yield return www;
 		www.LoadImageIntoTexture(texture);
+		www.Dispose();
 		texture.Apply();
 		var image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		if (this.gameObject.GetComponent<Image>()!=null)

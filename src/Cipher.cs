@@ -16,10 +16,9 @@ public class Cipher {
 	public static int UnCip(int x)
 	{
 		
-		int a = 102;
-		int myInt = x ^ a;
-		int myInt2 = myInt ^ a;
+		int a = 3;
+		int myInt = x / a;
 		
-		return myInt2;
+		return myInt;
 	}
 }

@@ -42,6 +42,8 @@ public class Generator : MonoBehaviour
 	private int AllTime;
 	private string times;
 	private bool freez;
+	// The latest links of the timer and spawn chains, so that resume can end them.
+	private IEnumerator timerRun, generateRun;
 
 	public int KillCountBefor ;
 	public Global global;
@@ -223,6 +225,8 @@ public class Generator : MonoBehaviour
 		{
 			TimeX[i] = 0 ;
 		}
+		StopCoroutine(timerRun);
+		StopCoroutine(generateRun);
 		Starter();
 		TextCountKill.GetComponent<Text>().text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
 		KillCountBefor = PlayerPrefs.GetInt("BestScores");
@@ -274,8 +278,8 @@ public class Generator : MonoBehaviour
 			TimeBonus[5] = TimeBonusConst[5] - (int)k;
 		}
 
-		StartCoroutine(StartGenerete());
-		StartCoroutine(timer());
+		StartCoroutine(generateRun = StartGenerete());
+		StartCoroutine(timerRun = timer());
 		KillCountBefor = PlayerPrefs.GetInt("BestScores");
 		TextCountKill.GetComponent<Text>().text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
 		GameLogic.MouseEnabled = true;
@@ -287,8 +291,11 @@ public class Generator : MonoBehaviour
 	public void resume()
 	{
 		Debug.Log("resume");
-		StartCoroutine(timer());
-		StartCoroutine(StartGenerete());
+		// A pause shorter than one wait leaves the old chains running; they end here.
+		StopCoroutine(timerRun);
+		StopCoroutine(generateRun);
+		StartCoroutine(timerRun = timer());
+		StartCoroutine(generateRun = StartGenerete());
 	}
 
 	//TIMERS
@@ -323,7 +330,7 @@ public class Generator : MonoBehaviour
 			times = mm + minets + ":" + ss + second;
 			// Reschedules itself only while unpaused; once paused the chain ends and resume() must
 			// start a new one.
-			StartCoroutine(timer());
+			StartCoroutine(timerRun = timer());
 		}
 	}  
 
@@ -341,7 +348,8 @@ public class Generator : MonoBehaviour
 
 		// Spawn interval is 1 / speedGen seconds, e.g. speedGen 2 gives one eye every 0.5 s.
 		yield return new WaitForSeconds(1f / speedGen);
-		TextCount.GetComponent<Text>().text = "Speed" + speedGen;
+		if (!freez)
+			TextCount.GetComponent<Text>().text = "Speed" + speedGen;
 
 		yield return new WaitForEndOfFrame();
 
@@ -433,7 +441,7 @@ public class Generator : MonoBehaviour
 			{
 				if (Sirena.audio.isPlaying == false)
 				{                         
-					Sirena.audio.volume = vol;
+					Sirena.audio.volume = vol * Const.volumeS;
 					Sirena.audio.loop = true;
 					if (Const.SoundSiren)
 					{
@@ -454,7 +462,7 @@ public class Generator : MonoBehaviour
 			progressBarPanel.GetComponent<Image>().color = new Color(1, color, color, 1);
 			if (SphereCount < SphereLimit + 10)
 			{
-				StartCoroutine(StartGenerete());
+				StartCoroutine(generateRun = StartGenerete());
 			} else {
 				StartCoroutine(Fail());
 			}

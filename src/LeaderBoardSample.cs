@@ -81,7 +81,7 @@ public class LeaderBoardSample : MonoBehaviour
 		for(int i=0;i<mewObjects.Count;i++){	
 			Destroy(mewObjects[i]);
 		}
-		for(int i=0;i<mewObjects.Count;i++){
+		for(int i=mewObjects.Count-1;i>=0;i--){
 			mewObjects.Remove(mewObjects[i]);
 		}
 		ListNames.RemoveRange(0, ListNames.Count);
@@ -179,10 +179,10 @@ public class LeaderBoardSample : MonoBehaviour
 		string[] delimiters0 = new string[] {"'"};
 
 		string nameMe = PlayerPrefs.GetString("NamePrivate");
-		string dateMe = "";
+		string dateMe = DateTime.Now.ToString();
 		// Finds the player's own entry to get the reference date, and setting i to count ends the
-		// loop at the first match. The day, month and year filters need this entry to be among the
-		// first count rows.
+		// loop at the first match. Without it among the first count rows, the date filters compare
+		// with today.
 		for(int i=0; i< count; i++){
 			string myid = ConvertTo.FromBase64(ListID[i]);
 			if(myid == nameMe){
@@ -211,9 +211,7 @@ public class LeaderBoardSample : MonoBehaviour
 			case sorting.day:
 				for(int i=0; i< count; i++){
 				Debug.Log(Convert.ToDateTime(ListDate[i]).Day + "|||"+Convert.ToDateTime(dateMe).Day);
-					// Only the day of the month is compared, so the 5th of any month matches the
-					// 5th.
-					if(Convert.ToDateTime(ListDate[i]).Day == Convert.ToDateTime(dateMe).Day){
+					if(Convert.ToDateTime(ListDate[i]).Date == Convert.ToDateTime(dateMe).Date){
 						renderBoard(i);
 					}
 				}
@@ -221,8 +219,7 @@ public class LeaderBoardSample : MonoBehaviour
 
 			case sorting.month:
 				for(int i=0; i< count; i++){
-					// Only the month number is compared, across all years.
-					if(Convert.ToDateTime(ListDate[i]).Month == Convert.ToDateTime(dateMe).Month){
+					if(Convert.ToDateTime(ListDate[i]).Month == Convert.ToDateTime(dateMe).Month && Convert.ToDateTime(ListDate[i]).Year == Convert.ToDateTime(dateMe).Year){
 						renderBoard(i);
 					}
 				}
@@ -242,7 +239,6 @@ public class LeaderBoardSample : MonoBehaviour
 
 			case sorting.week:
 				for(int i=0; i< count; i++){
-					// Only the week number is compared, as the day case compares the day.
 					if(Week(ListDate[i]) == Week(dateMe)){
 						renderBoard(i);
 					}
@@ -259,8 +255,10 @@ public class LeaderBoardSample : MonoBehaviour
 		}
 	}
 
-	private int Week(string date){
-		return System.Globalization.CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(Convert.ToDateTime(date), System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+	// The Monday that starts the date's week.
+	private DateTime Week(string date){
+		DateTime day = Convert.ToDateTime(date).Date;
+		return day.AddDays(-(((int)day.DayOfWeek + 6) % 7));
 	}
 
 	/// <summary>

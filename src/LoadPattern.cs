@@ -9,8 +9,8 @@ public class LoadPattern : MonoBehaviour {
 	private Sprite sprite;
 	
 	/// <summary>
-	/// Shows the saved pattern from Resources textures/pattern. On first run it picks a random one
-	/// and saves its name.
+	/// Shows the saved pattern from Resources textures/pattern. On first run, or when no sprite has
+	/// the saved name, it picks a random one and saves its name.
 	/// </summary>
 	void OnEnable(){
 		
@@ -20,9 +20,8 @@ public class LoadPattern : MonoBehaviour {
 			namess [i] = textures [i].name;	
 		}	
 		
-		if(PlayerPrefs.GetString("pattern") != string.Empty)
+		if(System.Array.IndexOf (namess, PlayerPrefs.GetString ("pattern")) != -1)
 		{
-			// A saved name with no matching sprite gives index -1, and indexing then throws.
 			sprite = textures [System.Array.IndexOf (namess, PlayerPrefs.GetString ("pattern"))];	
 			
 		}else{

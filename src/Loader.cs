@@ -22,11 +22,12 @@ public class Loader : MonoBehaviour
 	private XmlNode root;
 
 	/// <summary>
-	/// Every enable schedules a new load 1 s later.
+	/// An enable before the promotions have loaded schedules a load 1 s later.
 	/// </summary>
 	void OnEnable()
 	{
-		StartCoroutine(Load());
+		if (ImageUrl.Count == 0)
+			StartCoroutine(Load());
 	}
 
 	private IEnumerator Load ()
@@ -91,8 +92,6 @@ public class Loader : MonoBehaviour
 			url.Add(nodeListTwo[1].InnerText);
 
 
-			// ImageUrl[x] and url[x] only line up with this promo if both lists were empty before
-			// the loop.
 			rest.AddComponent<ButtnShow>().SendMessage("downloadImg",ImageUrl[x]);
 			rest.GetComponent<ButtnShow>().working=true;
 			rest.GetComponent<ButtnShow>().url=url[x];
@@ -105,6 +104,7 @@ public class Loader : MonoBehaviour
 		var www = new WWW(url);
 		yield return www;
 		www.LoadImageIntoTexture(texture);
+		www.Dispose();
 		texture.Apply();
 		var image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		if (this.gameObject.GetComponent<Image>()!=null)

@@ -345,11 +345,6 @@ public class eyeLogic : MonoBehaviour {
 									  }
 								global.targets.RemoveRange(0, global.targets.Count);
 						}
-			
-			if (CountScores > 0 ) {
-								StartCoroutine (Showtext ());
-						}
-						CountScores = 0;
 				}
 	}
 
@@ -359,30 +354,33 @@ public class eyeLogic : MonoBehaviour {
 	/// 16 to KillCount and to CountScores.
 	/// </summary>
 	IEnumerator KillSpheres(){
-		for (int i = 0; i < global.targets.Count; i++) {
-			targetsDel.Add (global.targets[i]);
-			if(global.targets [i] != null)
+		// Takes the released chain, so a chain started meanwhile collects in a new list.
+		List<GameObject> targets = global.targets;
+		global.targets = new List<GameObject>();
+		for (int i = 0; i < targets.Count; i++) {
+			targetsDel.Add (targets[i]);
+			if(targets [i] != null)
 														{
 
-															if(global.targets [i].GetComponent<CircleCollider2D>() != null)
+															if(targets [i].GetComponent<CircleCollider2D>() != null)
 															{
-																global.targets [i].GetComponent<CircleCollider2D>().enabled =false;
+																targets [i].GetComponent<CircleCollider2D>().enabled =false;
 															}
-															if(global.targets [i].GetComponent<Rigidbody2D>() != null)
+															if(targets [i].GetComponent<Rigidbody2D>() != null)
 															{
-																global.targets [i].GetComponent<Rigidbody2D>().gravityScale = 0;
+																targets [i].GetComponent<Rigidbody2D>().gravityScale = 0;
 															}
 															
 															if (Const.Effects == true) {
-																	global.targets [i].transform.GetChild(1).particleSystem.Play();
+																	targets [i].transform.GetChild(1).particleSystem.Play();
 																}
-															if (global.targets [i].GetComponent<eyeLogic> ().bonus == eyeLogic.Bonus.freeztime) {
+															if (targets [i].GetComponent<eyeLogic> ().bonus == eyeLogic.Bonus.freeztime) {
 																	scGen.SendMessage ("FreezTime");
 																}
-															iTween.ScaleTo (global.targets [i], iTween.Hash("x", 0, "y", 0, "z", 0, "time", 0.4F));
-															iTween.ColorTo (global.targets [i].transform.GetChild (0).gameObject, iTween.Hash("a", 0, "time", 0.4F));
-															scGen.KillCount += global.targets.Count + global.targets [i].GetComponent<eyeLogic> ().BunusScore;
-															CountScores +=global.targets.Count + global.targets [i].GetComponent<eyeLogic> ().BunusScore;
+															iTween.ScaleTo (targets [i], iTween.Hash("x", 0, "y", 0, "z", 0, "time", 0.4F));
+															iTween.ColorTo (targets [i].transform.GetChild (0).gameObject, iTween.Hash("a", 0, "time", 0.4F));
+															scGen.KillCount += targets.Count + targets [i].GetComponent<eyeLogic> ().BunusScore;
+															CountScores +=targets.Count + targets [i].GetComponent<eyeLogic> ().BunusScore;
 															
 															// Waits one physics step between balls, so the pops
 															// and their sounds play one after another rather
@@ -393,10 +391,14 @@ public class eyeLogic : MonoBehaviour {
 										
 			scGen.TextCountKill.GetComponent<UnityEngine.UI.Text> ().text = Cipher.Cip (scGen.KillCount).ToString () + "/" + Cipher.Cip (scGen.KillCountBefor).ToString ();
 		}
-		// RemoveEye is started before global.targets is cleared. It reads only targetsDel, which
-		// was filled above, so clearing the shared list does not affect it.
+		// RemoveEye reads only targetsDel, which was filled above.
 		StartCoroutine (RemoveEye ());
-		global.targets.RemoveRange (0, global.targets.Count);
+		targets.RemoveRange (0, targets.Count);
+		// The popup shows the chain's score once every ball has added its share.
+		if (CountScores > 0 ) {
+			StartCoroutine (Showtext ());
+		}
+		CountScores = 0;
 	}
 	void OnMouseDown()
 	{
@@ -427,9 +429,7 @@ public class eyeLogic : MonoBehaviour {
 		// drag was released.
 		GameObject text = UnityEngine.Object.Instantiate(textShot, new Vector3(posMouse.x, posMouse.y, -19), Quaternion.EulerAngles(0,0,0)) as GameObject;
 		
-		// The shown value is CountScores multiplied by global.targets.Count at the moment the
-		// coroutine runs. After KillSpheres clears the list, that count can be 0.
-		text.GetComponent<TextMesh>().text = Cipher.Cip(CountScores * global.targets.Count ).ToString();
+		text.GetComponent<TextMesh>().text = Cipher.Cip(CountScores).ToString();
 		
 		iTween.ScaleTo (text, iTween.Hash("x", 1F, "y", 1F, "z", 1F, "time", 0.5F));
 		yield return new WaitForSeconds (.5F);

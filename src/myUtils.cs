@@ -264,9 +264,9 @@ public class myUtils : MonoBehaviour
 			Object.Destroy(Tagret.GetComponent<AlphaGroup>());
 		}
 		
-		Tagret.AddComponent<AlphaGroup>();
-		Tagret.GetComponent<AlphaGroup>().time = Time;
-		Tagret.GetComponent<AlphaGroup>().colorTo = colorTo;
+		AlphaGroup fade = Tagret.AddComponent<AlphaGroup>();
+		fade.time = Time;
+		fade.colorTo = colorTo;
 		
 	}
 }

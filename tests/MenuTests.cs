@@ -30,6 +30,24 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Fades_stop_at_their_target_and_a_window_closed_while_opening_fades_out()
+	{
+		Play.Named();
+		Play.Do("call Interface openOptions Options", "call Interface closeOptions Options", "wait 0.06");
+		Assert.InRange(Play.Get<CanvasGroup>("Options").alpha, 0.01f, 0.99f);
+
+		GameObject menu = Play.Find("MainMenu");
+		CanvasGroup group = menu.GetComponent<CanvasGroup>() ?? menu.AddComponent<CanvasGroup>();
+		foreach (float from in new[] { 0f, 1f })
+		{
+			group.alpha = from;
+			myUtils.AlphaGroup(menu, 0.5f, 0.1f);
+			Play.Do("wait 0.3");
+			Assert.Equal(0.5f, group.alpha);
+		}
+	}
+
+	[Fact]
 	public void Collision_sounds_play_only_while_the_collision_option_is_on()
 	{
 		Play.Named();

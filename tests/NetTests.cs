@@ -62,23 +62,36 @@ public class NetTests : IClassFixture<ServerFixture>
 	}
 
 	[Fact]
-	public void The_week_sort_shows_only_rows_of_the_players_calendar_week()
+	public void The_date_sorts_show_only_rows_of_the_players_day_week_month_and_year()
 	{
 		Play.Named();
-		Play.Do("call Interface OpenWin Leaders", "call Leaders loadOff");
+		Play.Do("call Interface OpenWin Leaders");
 		LeaderBoardSample board = Play.Get<LeaderBoardSample>("Leaders");
 		string me = PlayerPrefs.GetString("NamePrivate");
-		foreach (var row in new[] { (me, "Bob", "12/9/2026 1:00:00 PM"), ("1Ann1'de'and", "Ann", "12/13/2026 1:00:00 PM"), ("2Cid2'us'and", "Cid", "12/14/2026 1:00:00 PM") })
+		string[] Sorted(LeaderBoardSample.sorting sort, params (string, string, string)[] rows)
 		{
-			board.ListID.Add(ConvertTo.ToBase64(row.Item1));
-			board.ListNames.Add(ConvertTo.ToBase64(row.Item2));
-			board.ListScores.Add("1");
-			board.ListSeconds.Add("1");
-			board.ListDate.Add(row.Item3);
+			board.loadOff();
+			Host.Frame();
+			foreach (var row in rows)
+			{
+				board.ListID.Add(ConvertTo.ToBase64(row.Item1));
+				board.ListNames.Add(ConvertTo.ToBase64(row.Item2));
+				board.ListScores.Add("1");
+				board.ListSeconds.Add("1");
+				board.ListDate.Add(row.Item3);
+			}
+			board.sort = sort;
+			board.ShowLeader(rows.Length);
+			return Rows("TextName0");
 		}
-		board.sort = LeaderBoardSample.sorting.week;
-		board.ShowLeader(3);
-		Assert.Equal(new[] { "1: Bob", "2: Ann" }, Rows("TextName0"));
+		var all = new[] { (me, "Bob", "12/9/2026 1:00:00 PM"), ("1Ann1'de'and", "Ann", "12/13/2026 1:00:00 PM"), ("2Cid2'us'and", "Cid", "12/14/2026 1:00:00 PM"),
+			("3Dan3'us'and", "Dan", "12/9/2025 1:00:00 PM"), ("4Eve4'us'and", "Eve", "11/9/2026 1:00:00 PM") };
+		Assert.Equal(new[] { "1: Bob" }, Sorted(LeaderBoardSample.sorting.day, all));
+		Assert.Equal(new[] { "1: Bob", "2: Ann" }, Sorted(LeaderBoardSample.sorting.week, all));
+		Assert.Equal(new[] { "1: Bob", "2: Ann", "3: Cid" }, Sorted(LeaderBoardSample.sorting.month, all));
+		Assert.Equal(new[] { "1: Bob", "2: Ann", "3: Cid", "4: Eve" }, Sorted(LeaderBoardSample.sorting.yer, all));
+		// Without the player's own row, the day is today's.
+		Assert.Equal(new[] { "1: Ann" }, Sorted(LeaderBoardSample.sorting.day, ("1Ann1'de'and", "Ann", DateTime.Now.ToString()), all[3]));
 	}
 
 	[Fact]
@@ -132,5 +145,7 @@ public class NetTests : IClassFixture<ServerFixture>
 		Assert.True(buttons[0].GetComponent<Image>().color.a > 0);
 		Play.Do("click PromoButton(Clone)");
 		Assert.Contains("OpenURL: http://gamestudio.example/games/first", Play.Log.ToString());
+		Play.Do("call Interface CloseWin Promotions", "call Interface OpenWin Promotions", "wait 2");
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(ButtnShow)).Length);
 	}
 }

@@ -22,6 +22,12 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void Cipher_UnCip_undoes_Cip()
+	{
+		Assert.Equal(7, Cipher.UnCip(Cipher.Cip(7)));
+	}
+
+	[Fact]
 	public void ConvertTo_round_trips_a_name_whose_Base64_holds_a_slash()
 	{
 		string encoded = ConvertTo.ToBase64("ÿÿ'ru'and");

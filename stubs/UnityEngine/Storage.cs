@@ -75,9 +75,9 @@ namespace UnityEngine
 
 	// The request completes at construction; as in Unity, its result shows once it is done: from the
 	// next frame, which a yield of it waits for.
-	public class WWW
+	public class WWW : IDisposable
 	{
-		readonly byte[] bytes = new byte[0];
+		byte[] bytes = new byte[0];
 		readonly int frame = Host.frame;
 		string failure;
 		public string url { get; private set; }
@@ -109,6 +109,7 @@ namespace UnityEngine
 		public string text { get { return Host.frame > frame ? Encoding.UTF8.GetString(bytes) : string.Empty; } }
 		public string data { get { return text; } }
 		public void LoadImageIntoTexture(Texture2D texture) { texture.LoadPng(bytes); }
+		public void Dispose() { bytes = new byte[0]; }
 	}
 
 	public class WWWForm
