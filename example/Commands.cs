@@ -87,7 +87,7 @@ public static class Commands
 		return sphere;
 	}
 
-	// Active texts, spheres, counters and the sounds that play.
+	// Active texts and popups, spheres, counters and the sounds that play.
 	public static string Show()
 	{
 		var s = new StringBuilder();
