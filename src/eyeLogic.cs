@@ -393,7 +393,6 @@ public class eyeLogic : MonoBehaviour {
 		}
 		// RemoveEye reads only targetsDel, which was filled above.
 		StartCoroutine (RemoveEye ());
-		targets.RemoveRange (0, targets.Count);
 		// The popup shows the chain's score once every ball has added its share.
 		if (CountScores > 0 ) {
 			StartCoroutine (Showtext ());
