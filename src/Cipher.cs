@@ -7,18 +7,11 @@ public class Cipher {
 	/// </summary>
 	public static int Cip(int x)
 	{
-		int a = 3;
-		int myInt = (x * a);
-		
-		return myInt;
+		return x * 3;
 	}
 	
 	public static int UnCip(int x)
 	{
-		
-		int a = 3;
-		int myInt = x / a;
-		
-		return myInt;
+		return x / 3;
 	}
 }

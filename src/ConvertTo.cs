@@ -10,14 +10,12 @@ public class ConvertTo : MonoBehaviour {
 	public static string ToBase64(string s) {
 		var utf8 = System.Text.Encoding.UTF8.GetBytes(s);
 		var base64 = System.Convert.ToBase64String(utf8);
-		string re = Regex.Replace(base64,"/","-");
-		return re;
+		return Regex.Replace(base64,"/","-");
 	}
 	
 	public static string FromBase64(string s) {
 		string word = Regex.Replace(s,"-","/");
 		var base64 = System.Convert.FromBase64String(word);
-		var utf8 = System.Text.Encoding.UTF8.GetString(base64);
-		return utf8;
+		return System.Text.Encoding.UTF8.GetString(base64);
 	}
 }

@@ -115,8 +115,7 @@ public class Generator : MonoBehaviour
 	/// </summary>
 	public static float procent(float x, float y)
 	{
-		float z = (y * 100) / x;
-		return z;
+		return (y * 100) / x;
 	}
 
 	IEnumerator ShowBonus()
