@@ -53,9 +53,7 @@ public class ShopSystem : MonoBehaviour
                 {
                      if(PlayerPrefs.GetInt("point") >= costs[0] * PlayerPrefs.GetInt("bombX"))
                      {
-                        int s = PlayerPrefs.GetInt("bomb");
-                        s = s + 5;
-                        PlayerPrefs.SetInt("bomb", s);
+                        PlayerPrefs.SetInt("bomb", PlayerPrefs.GetInt("bomb") + 5);
                         // The price is read again with the multiplier before it is incremented
                         // below, so the charge matches the price the player was shown. Swapping
                         // these two lines would overcharge by one base cost.
@@ -82,9 +80,7 @@ public class ShopSystem : MonoBehaviour
                 {
                      if(PlayerPrefs.GetInt("point") >= costs[1] * PlayerPrefs.GetInt("colorX"))
                      {
-                        int s = PlayerPrefs.GetInt("color");
-                        s = s + 5;
-                        PlayerPrefs.SetInt("color", s);
+                        PlayerPrefs.SetInt("color", PlayerPrefs.GetInt("color") + 5);
                         PlayerPrefs.SetInt("point", PlayerPrefs.GetInt("point") - costs[1] * PlayerPrefs.GetInt("colorX"));
                         PlayerPrefs.SetInt("colorX", PlayerPrefs.GetInt("colorX") + 1);
                         cost[1].GetComponent<Text>().text = Cipher.Cip(costs[1] * PlayerPrefs.GetInt("colorX")).ToString();  
@@ -106,9 +102,7 @@ public class ShopSystem : MonoBehaviour
                 {
                      if(PlayerPrefs.GetInt("point") >= costs[2] * PlayerPrefs.GetInt("freezX"))
                      {
-                        int s = PlayerPrefs.GetInt("freez");
-                        s = s + 5;
-                        PlayerPrefs.SetInt("freez", s);
+                        PlayerPrefs.SetInt("freez", PlayerPrefs.GetInt("freez") + 5);
                         PlayerPrefs.SetInt("point", PlayerPrefs.GetInt("point") - costs[2] * PlayerPrefs.GetInt("freezX"));
                         PlayerPrefs.SetInt("freezX", PlayerPrefs.GetInt("freezX") + 1);
                         cost[2].GetComponent<Text>().text = Cipher.Cip(costs[2] * PlayerPrefs.GetInt("freezX")).ToString();  
@@ -130,9 +124,7 @@ public class ShopSystem : MonoBehaviour
                 {
                      if(PlayerPrefs.GetInt("point") >= costs[3] * PlayerPrefs.GetInt("whiteX")) 
                      {
-                        int s = PlayerPrefs.GetInt("white");
-                        s = s + 5;
-                        PlayerPrefs.SetInt("white", s);
+                        PlayerPrefs.SetInt("white", PlayerPrefs.GetInt("white") + 5);
                         PlayerPrefs.SetInt("point", PlayerPrefs.GetInt("point") - costs[3] * PlayerPrefs.GetInt("whiteX"));
                         PlayerPrefs.SetInt("whiteX", PlayerPrefs.GetInt("whiteX") + 1);
                         cost[3].GetComponent<Text>().text = Cipher.Cip(costs[3] * PlayerPrefs.GetInt("whiteX")).ToString();  
@@ -154,9 +146,7 @@ public class ShopSystem : MonoBehaviour
                 {
                      if(PlayerPrefs.GetInt("point") >= costs[4] * PlayerPrefs.GetInt("blackX"))
                      {
-                        int s = PlayerPrefs.GetInt("black");
-                        s = s + 5;
-                        PlayerPrefs.SetInt("black", s);
+                        PlayerPrefs.SetInt("black", PlayerPrefs.GetInt("black") + 5);
                         PlayerPrefs.SetInt("point", PlayerPrefs.GetInt("point") - costs[4] * PlayerPrefs.GetInt("blackX"));
                         PlayerPrefs.SetInt("blackX", PlayerPrefs.GetInt("blackX") + 1);
                         cost[4].GetComponent<Text>().text = Cipher.Cip(costs[4] * PlayerPrefs.GetInt("blackX")).ToString();  
@@ -178,9 +168,7 @@ public class ShopSystem : MonoBehaviour
                 {
                      if(PlayerPrefs.GetInt("point") >= costs[5] * PlayerPrefs.GetInt("bomb2X"))
                      {
-                        int s = PlayerPrefs.GetInt("bomb2");
-                        s = s + 5;
-                        PlayerPrefs.SetInt("bomb2", s);
+                        PlayerPrefs.SetInt("bomb2", PlayerPrefs.GetInt("bomb2") + 5);
                         PlayerPrefs.SetInt("point", PlayerPrefs.GetInt("point") - costs[5] * PlayerPrefs.GetInt("bomb2X"));
                         PlayerPrefs.SetInt("bomb2X", PlayerPrefs.GetInt("bomb2X") + 1);
                         cost[5].GetComponent<Text>().text = Cipher.Cip(costs[5] * PlayerPrefs.GetInt("bomb2X")).ToString();  
@@ -207,9 +195,7 @@ public class ShopSystem : MonoBehaviour
                      if(PlayerPrefs.GetInt("point") >= costs[6] * PlayerPrefs.GetInt("r_bombX"))
                      {
                         Debug.Log("r_bomb" + PlayerPrefs.GetFloat("r_bomb")); 
-                        float s = PlayerPrefs.GetFloat("r_bomb");
-                        s = s + 0.01f;
-                        PlayerPrefs.SetFloat("r_bomb", s);
+                        PlayerPrefs.SetFloat("r_bomb", PlayerPrefs.GetFloat("r_bomb") + 0.01f);
                         PlayerPrefs.SetInt("point", PlayerPrefs.GetInt("point") - costs[6] * PlayerPrefs.GetInt("r_bombX"));
                         PlayerPrefs.SetInt("r_bombX", PlayerPrefs.GetInt("r_bombX") + 1);
                         cost[6].GetComponent<Text>().text = Cipher.Cip(costs[6] * PlayerPrefs.GetInt("r_bombX")).ToString();  
