@@ -158,7 +158,7 @@ public class Generator : MonoBehaviour
 			m_Sounds.PlayAudio(11);
 			freez = true;
 			Time.timeScale = 0.25f;
-			TextCount.GetComponent<Text>().text = Say.ShowSay(5);
+			TextCount.text = Say.ShowSay(5);
 			TextCount.gameObject.SetActive(true);
 			yield return new WaitForSeconds(2.5f);
 			TextCount.gameObject.SetActive(false);
@@ -188,7 +188,7 @@ public class Generator : MonoBehaviour
 			}
 		}
 		KillCountBefor = PlayerPrefs.GetInt("BestScores");
-		TextCountKill.GetComponent<Text>().text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
+		TextCountKill.text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
 		GameLogic.MouseEnabled = true;   
 		global.points = 0; 
 		global.pointsCL = 0; 
@@ -227,7 +227,7 @@ public class Generator : MonoBehaviour
 		StopCoroutine(timerRun);
 		StopCoroutine(generateRun);
 		Starter();
-		TextCountKill.GetComponent<Text>().text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
+		TextCountKill.text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
 		KillCountBefor = PlayerPrefs.GetInt("BestScores");
 		GameLogic.MouseEnabled = true;   
 		global.points = 0; 
@@ -280,7 +280,7 @@ public class Generator : MonoBehaviour
 		StartCoroutine(generateRun = StartGenerete());
 		StartCoroutine(timerRun = timer());
 		KillCountBefor = PlayerPrefs.GetInt("BestScores");
-		TextCountKill.GetComponent<Text>().text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
+		TextCountKill.text = Cipher.Cip(KillCount) + "/" + Cipher.Cip(KillCountBefor);   
 		GameLogic.MouseEnabled = true;
 		GameLogic.Menu = false;
 		StartCoroutine(ShowBonus());
@@ -348,7 +348,7 @@ public class Generator : MonoBehaviour
 		// Spawn interval is 1 / speedGen seconds, e.g. speedGen 2 gives one eye every 0.5 s.
 		yield return new WaitForSeconds(1f / speedGen);
 		if (!freez)
-			TextCount.GetComponent<Text>().text = "Speed" + speedGen;
+			TextCount.text = "Speed" + speedGen;
 
 		yield return new WaitForEndOfFrame();
 
@@ -476,9 +476,9 @@ public class Generator : MonoBehaviour
 		if (progreessBar.value >= progreessBar.maxValue)
 		{
 			Debug.Log("AAAAAAAA");
-			progreessBar.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(1, 0, 0, 1);
+			progreessBar.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = new Color(1, 0, 0, 1);
 		} else {
-			progreessBar.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(1, 1, 1, 1);  
+			progreessBar.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 1);  
 		}
 		progreessBarScores.maxValue = KillCountBefor;
 		progreessBarScores.value = KillCount;

@@ -121,7 +121,7 @@ public class Interface : MonoBehaviour
 	public void vol_music() //регулировка громкости музыки
 	{
 		AudioManager.instance.MUSIC_VOLUME=s_volMusic.GetComponent<UnityEngine.UI.Slider>().value;
-		Const.volumeMusic = s_volMusic.GetComponent<UnityEngine.UI.Slider>().value;;
+		Const.volumeMusic = s_volMusic.GetComponent<UnityEngine.UI.Slider>().value;
 	}
 
 	public void opt_effects() //регулировка эффектов
@@ -302,7 +302,7 @@ public class Interface : MonoBehaviour
 		mr.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 		// With sizeDelta zero, the child's size equals its anchor rectangle.
 		mr.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, 0f);
-		mr.GetComponent<RectTransform>().transform.localPosition = new Vector3(0, 0, 0);
+		mr.transform.localPosition = new Vector3(0, 0, 0);
 		Destroy(rest);
 	}
 

@@ -420,7 +420,7 @@ public class LeaderBoardSample : MonoBehaviour
 						foreach (dreamloLeaderBoard.Score currentScore in scoreList) {
 							count++;
 							load = true;			
-							ListNames.Add (currentScore.shortText.ToString ());
+							ListNames.Add (currentScore.shortText);
 							ListScores.Add (currentScore.score.ToString ());
 							ListSeconds.Add (currentScore.seconds.ToString ());
 							ListID.Add (currentScore.playerName);

@@ -39,7 +39,7 @@ public class LoadPrafs : MonoBehaviour
 			break;
 			
 		case chose.String:
-			GetComponent<Text> ().text = PlayerPrefs.GetString (key).ToString () + add;
+			GetComponent<Text> ().text = PlayerPrefs.GetString (key) + add;
 			break;
 			
 		}

@@ -47,7 +47,7 @@ public class LoadText : MonoBehaviour
 				break;
 				
 				case texts.str:
-					this.gameObject.GetComponent<Text>().text = Say.ShowSay(NumTextXML) + PlayerPrefs.GetString(keyPrefs).ToString();
+					this.gameObject.GetComponent<Text>().text = Say.ShowSay(NumTextXML) + PlayerPrefs.GetString(keyPrefs);
 				break;
 			
 				case texts.floats:
@@ -83,7 +83,7 @@ public class LoadText : MonoBehaviour
 				break;
 				
 			case texts.str:
-				this.gameObject.GetComponent<Text>().text = Say.ShowSay(num) + PlayerPrefs.GetString(keyPrefs).ToString();
+				this.gameObject.GetComponent<Text>().text = Say.ShowSay(num) + PlayerPrefs.GetString(keyPrefs);
 				break;
 				
 			case texts.floats:

@@ -109,9 +109,7 @@ public class Loader : MonoBehaviour
 		var image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		if (this.gameObject.GetComponent<Image>()!=null)
 		{
-			{
-				this.gameObject.GetComponent<Image>().sprite = image;
-			}
+			this.gameObject.GetComponent<Image>().sprite = image;
 		}
 		//3d шара
 		if (this.gameObject.GetComponent<Image>()==null)

@@ -164,7 +164,7 @@ public class eyeLogic : MonoBehaviour {
         {
             if (Const.Effects == true)
             {
-                this.gameObject.transform.GetChild(2).gameObject.particleSystem.Play();
+                this.gameObject.transform.GetChild(2).particleSystem.Play();
             }
             m_Sounds.PlayAudio(1);
             GetComponent<CircleCollider2D>().isTrigger = true;
@@ -389,7 +389,7 @@ public class eyeLogic : MonoBehaviour {
 															m_KillObjects.PlayAudio();
 															}
 										
-			scGen.TextCountKill.GetComponent<UnityEngine.UI.Text> ().text = Cipher.Cip (scGen.KillCount).ToString () + "/" + Cipher.Cip (scGen.KillCountBefor).ToString ();
+			scGen.TextCountKill.text = Cipher.Cip (scGen.KillCount).ToString () + "/" + Cipher.Cip (scGen.KillCountBefor).ToString ();
 		}
 		// RemoveEye reads only targetsDel, which was filled above.
 		StartCoroutine (RemoveEye ());
@@ -571,7 +571,7 @@ public class eyeLogic : MonoBehaviour {
 						// A single pop is worth a flat 5 plus the ball's bonus score, whatever the
 						// chain length.
 						scGen.KillCount += 5 + BunusScore;
-						scGen.TextCountKill.GetComponent<UnityEngine.UI.Text> ().text = Cipher.Cip (scGen.KillCount).ToString () + "/" + Cipher.Cip (scGen.KillCountBefor).ToString ();
+						scGen.TextCountKill.text = Cipher.Cip (scGen.KillCount).ToString () + "/" + Cipher.Cip (scGen.KillCountBefor).ToString ();
 						// SphereCount is clamped at 0 and never goes negative.
 						if (scGen.SphereCount > 0) {
 								scGen.SphereCount--;

@@ -82,7 +82,7 @@ public class myUtils : MonoBehaviour
 
 				win.transform.FindChild("caption").gameObject.GetComponent<Text>().text = caption;
 				win.transform.FindChild("message").gameObject.GetComponent<Text>().text = message;
-				win.transform.FindChild("one").gameObject.transform.FindChild("button").GetComponent<Text>().text = Say.ShowSay(16);
+				win.transform.FindChild("one").FindChild("button").GetComponent<Text>().text = Say.ShowSay(16);
 
 				GameObject.Find ("Interface").GetComponent<Interface>().PlaySoundUI(3);
 
@@ -114,7 +114,7 @@ public class myUtils : MonoBehaviour
 
 			win.transform.FindChild("caption").gameObject.GetComponent<Text>().text = caption;
 			win.transform.FindChild("message").gameObject.GetComponent<Text>().text = message;
-			win.transform.FindChild("one").gameObject.transform.FindChild("button").GetComponent<Text>().text = Say.ShowSay(16);
+			win.transform.FindChild("one").FindChild("button").GetComponent<Text>().text = Say.ShowSay(16);
 
 			GameObject.Find ("Interface").GetComponent<Interface>().PlaySoundUI(3);
 			
@@ -143,8 +143,8 @@ public class myUtils : MonoBehaviour
 			
 			win.transform.FindChild("caption").gameObject.GetComponent<Text>().text = caption;
 			win.transform.FindChild("message").gameObject.GetComponent<Text>().text = message;
-			win.transform.FindChild("one").gameObject.transform.FindChild("button").GetComponent<Text>().text = Say.ShowSay(28);
-			win.transform.FindChild("two").gameObject.transform.FindChild("button").GetComponent<Text>().text = Say.ShowSay(29);
+			win.transform.FindChild("one").FindChild("button").GetComponent<Text>().text = Say.ShowSay(28);
+			win.transform.FindChild("two").FindChild("button").GetComponent<Text>().text = Say.ShowSay(29);
 
 			GameObject.Find ("Interface").GetComponent<Interface>().PlaySoundUI(3);
 			
@@ -173,8 +173,8 @@ public class myUtils : MonoBehaviour
 			
 			win.transform.FindChild("caption").gameObject.GetComponent<Text>().text = caption;
 			win.transform.FindChild("message").gameObject.GetComponent<Text>().text = message;
-			win.transform.FindChild("one").gameObject.transform.FindChild("button").GetComponent<Text>().text = stryes;
-			win.transform.FindChild("two").gameObject.transform.FindChild("button").GetComponent<Text>().text = strno;
+			win.transform.FindChild("one").FindChild("button").GetComponent<Text>().text = stryes;
+			win.transform.FindChild("two").FindChild("button").GetComponent<Text>().text = strno;
 
 			GameObject.Find ("Interface").GetComponent<Interface>().PlaySoundUI(3);
 			
