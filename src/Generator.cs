@@ -38,7 +38,7 @@ public class Generator : MonoBehaviour
 
 	//time
 	private int second;
-	private int minets;
+	private int minutes;
 	private int AllTime;
 	private string times;
 	private bool freez;
@@ -174,7 +174,7 @@ public class Generator : MonoBehaviour
 		GameLogic.Menu = false;
 		speedGen = Const.StartSpeed;
 		second = 0;
-		minets = 0;
+		minutes = 0;
 		AllTime = 0;
 		KillCount = 0;
 		SphereCount = 0;
@@ -206,7 +206,7 @@ public class Generator : MonoBehaviour
 		}
 		speedGen = Const.StartSpeed;
 		second = 0;
-		minets = 0;
+		minutes = 0;
 		AllTime = 0;
 		KillCount = 0;
 		SphereCount = 0;
@@ -311,10 +311,10 @@ public class Generator : MonoBehaviour
 			string ss = "0";
 			if (second == 60) 
 			{
-				minets ++;
+				minutes ++;
 				second = 0;
 			}
-			if (minets < 10)
+			if (minutes < 10)
 			{
 				mm = "0";
 			}else{
@@ -326,7 +326,7 @@ public class Generator : MonoBehaviour
 			}else{
 				ss = string.Empty;
 			}
-			times = mm + minets + ":" + ss + second;
+			times = mm + minutes + ":" + ss + second;
 			// Reschedules itself only while unpaused; once paused the chain ends and resume() must
 			// start a new one.
 			StartCoroutine(timerRun = timer());

@@ -69,7 +69,7 @@ public class LeaderBoardSample : MonoBehaviour
 	private string myname;
 
 	Sprite[] textures;
-	string[] namess;
+	string[] names;
 	private Sprite sprite;
 
 	/// <summary>
@@ -168,10 +168,10 @@ public class LeaderBoardSample : MonoBehaviour
 	public void ShowLeader(int count){
 		myname = PlayerPrefs.GetString("NamePrivate");
 		textures = Resources.LoadAll<Sprite> ("textures");
-		namess = new string[textures.Length];
+		names = new string[textures.Length];
 
-		for(int i=0; i< namess.Length; i++){
-		namess[i] = textures[i].name;
+		for(int i=0; i< names.Length; i++){
+		names[i] = textures[i].name;
 		}
 
 		sprite = null;
@@ -343,7 +343,7 @@ public class LeaderBoardSample : MonoBehaviour
 
 				// The flag and platform names must match a sprite name under Resources/textures.
 				// With no match IndexOf returns -1 and the array index throws.
-				sprite = textures[Array.IndexOf(namess, FlagName)];
+				sprite = textures[Array.IndexOf(names, FlagName)];
 
 				mewFlag.GetComponent<Image>().sprite = sprite;
 				mewFlag.GetComponent<Image>().enabled = true;
@@ -357,7 +357,7 @@ public class LeaderBoardSample : MonoBehaviour
 
 				ListPlatforms.Add(PlatformName);
 
-				sprite = textures[Array.IndexOf(namess, PlatformName)];
+				sprite = textures[Array.IndexOf(names, PlatformName)];
 
 
 				mewPlatform.GetComponent<Image>().sprite = sprite;

@@ -5,7 +5,7 @@ public class LoadPattern : MonoBehaviour {
 	
 	private string myname;
 	private Sprite[] textures;
-	private string[] namess;
+	private string[] names;
 	private Sprite sprite;
 	
 	/// <summary>
@@ -15,14 +15,14 @@ public class LoadPattern : MonoBehaviour {
 	void OnEnable(){
 		
 		textures = Resources.LoadAll<Sprite>("textures/pattern");
-		namess = new string[textures.Length];
-		for(int i = 0; i<namess.Length;i++){
-			namess [i] = textures [i].name;	
+		names = new string[textures.Length];
+		for(int i = 0; i<names.Length;i++){
+			names [i] = textures [i].name;	
 		}	
 		
-		if(System.Array.IndexOf (namess, PlayerPrefs.GetString ("pattern")) != -1)
+		if(System.Array.IndexOf (names, PlayerPrefs.GetString ("pattern")) != -1)
 		{
-			sprite = textures [System.Array.IndexOf (namess, PlayerPrefs.GetString ("pattern"))];	
+			sprite = textures [System.Array.IndexOf (names, PlayerPrefs.GetString ("pattern"))];	
 			
 		}else{
 			sprite = textures [Random.RandomRange(0,textures.Length)];	

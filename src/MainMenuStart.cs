@@ -24,16 +24,16 @@ public class MainMenuStart : MonoBehaviour {
 	public void SavePrefsFlag(){
 		Sprite obj;
 		Sprite[] textures;
-		string[] namess;
+		string[] names;
 		textures = Resources.LoadAll<Sprite>("textures");
-		namess = new string[textures.Length];
-		for(int i = 0; i<namess.Length;i++){
-			namess [i] = textures [i].name;	
+		names = new string[textures.Length];
+		for(int i = 0; i<names.Length;i++){
+			names [i] = textures [i].name;	
 		}	
 		string[] sep = {"'"}; 	
-		obj = textures [System.Array.IndexOf (namess, PlayerPrefs.GetString ("NamePrivate").Split (sep,System.StringSplitOptions.RemoveEmptyEntries) [1])];
+		obj = textures [System.Array.IndexOf (names, PlayerPrefs.GetString ("NamePrivate").Split (sep,System.StringSplitOptions.RemoveEmptyEntries) [1])];
 		flag.GetComponent<Image> ().sprite = obj;	
-		obj = textures [System.Array.IndexOf (namess, PlayerPrefs.GetString ("NamePrivate").Split (sep,System.StringSplitOptions.RemoveEmptyEntries) [2])];
+		obj = textures [System.Array.IndexOf (names, PlayerPrefs.GetString ("NamePrivate").Split (sep,System.StringSplitOptions.RemoveEmptyEntries) [2])];
 		platform.GetComponent<Image> ().sprite = obj;
 		// The public name is shown after two leading spaces.
 		name.GetComponent<Text>().text = "  "+PlayerPrefs.GetString ("NamePublic");

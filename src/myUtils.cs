@@ -245,26 +245,26 @@ public class myUtils : MonoBehaviour
 	/// Adds a Colorise only when none is present, so a call during a running fade is ignored and
 	/// that fade keeps its target and time.
 	/// </summary>
-	public static void Colorises(GameObject Tagret, float colorTo, float Time){
-		if(Tagret.GetComponent<Colorise>() == null)
+	public static void Colorises(GameObject target, float colorTo, float Time){
+		if(target.GetComponent<Colorise>() == null)
 		{
-			Tagret.AddComponent<Colorise>();
-			Tagret.GetComponent<Colorise>().time = Time;
-			Tagret.GetComponent<Colorise>().colorTo = colorTo;
+			target.AddComponent<Colorise>();
+			target.GetComponent<Colorise>().time = Time;
+			target.GetComponent<Colorise>().colorTo = colorTo;
 		}
 	}
 	
 	/// <summary>
 	/// Any running fade is removed first so that the latest call sets the target.
 	/// </summary>
-	public static void AlphaGroup(GameObject Tagret, float colorTo, float Time){
+	public static void AlphaGroup(GameObject target, float colorTo, float Time){
 		
-		if(Tagret.GetComponent<AlphaGroup>() != null)
+		if(target.GetComponent<AlphaGroup>() != null)
 		{
-			Object.Destroy(Tagret.GetComponent<AlphaGroup>());
+			Object.Destroy(target.GetComponent<AlphaGroup>());
 		}
 		
-		AlphaGroup fade = Tagret.AddComponent<AlphaGroup>();
+		AlphaGroup fade = target.AddComponent<AlphaGroup>();
 		fade.time = Time;
 		fade.colorTo = colorTo;
 		
