@@ -16,7 +16,7 @@ public class Const
 	public static Vector3 ScaleFactorNorm = new Vector3(1f, 1f, 1f);
 	public static Vector3 ScaleFactorMini = new Vector3(0.8f, 0.8f, 0.8f);
 	public static bool SoundSiren = true;
-	public static bool SoundCollusion = true;
+	public static bool SoundCollision = true;
 	public static bool SoundSelect = true;
 	public static bool Effects = true;
 	public static float StartSpeed;

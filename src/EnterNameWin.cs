@@ -63,7 +63,7 @@ public class EnterNameWin : MonoBehaviour
 		Const.volumeMusic = PlayerPrefs.GetFloat("s_volMusic");
 		Const.ScaleFactor = PlayerPrefs.GetFloat("s_scaleFactor");
 		Const.SoundSiren = PlayerPrefsX.GetBool("s_sirena");
-		Const.SoundCollusion = PlayerPrefsX.GetBool("s_collision");
+		Const.SoundCollision = PlayerPrefsX.GetBool("s_collision");
 		Const.SoundSelect = PlayerPrefsX.GetBool("s_sellect");
 		Const.Effects = PlayerPrefsX.GetBool("s_effects");
 

@@ -136,7 +136,7 @@ public class Interface : MonoBehaviour
 
 	public void opt_collision() //столкновение сфер
 	{
-		Const.SoundCollusion = s_collision.GetComponent<UnityEngine.UI.Toggle>().isOn;
+		Const.SoundCollision = s_collision.GetComponent<UnityEngine.UI.Toggle>().isOn;
 	}
 
 	public void opt_sellect() //выделение сфер
@@ -154,7 +154,7 @@ public class Interface : MonoBehaviour
 			Const.volumeMusic = PlayerPrefs.GetFloat("s_volMusic");
 			Const.ScaleFactor = PlayerPrefs.GetFloat("s_scaleFactor");
 			Const.SoundSiren = PlayerPrefsX.GetBool("s_sirena");
-			Const.SoundCollusion = PlayerPrefsX.GetBool("s_collision");
+			Const.SoundCollision = PlayerPrefsX.GetBool("s_collision");
 			Const.SoundSelect = PlayerPrefsX.GetBool("s_sellect");
 			Const.Effects = PlayerPrefsX.GetBool("s_effects");
 			Const.QualityLevel = PlayerPrefs.GetInt("s_quality");
@@ -163,7 +163,7 @@ public class Interface : MonoBehaviour
 			s_volMusic.GetComponent<UnityEngine.UI.Slider>().value = Const.volumeMusic;
 			s_scaleFactor.GetComponent<UnityEngine.UI.Slider>().value= Const.ScaleFactor;
 			s_sirena.GetComponent<UnityEngine.UI.Toggle>().isOn = Const.SoundSiren;
-			s_collision.GetComponent<UnityEngine.UI.Toggle>().isOn = Const.SoundCollusion;
+			s_collision.GetComponent<UnityEngine.UI.Toggle>().isOn = Const.SoundCollision;
 			s_sellect.GetComponent<UnityEngine.UI.Toggle>().isOn = Const.SoundSelect;
 			s_effects.GetComponent<UnityEngine.UI.Toggle>().isOn = Const.Effects;
 
@@ -218,7 +218,7 @@ public class Interface : MonoBehaviour
 		PlayerPrefs.SetFloat("s_volMusic",Const.volumeMusic);
 		PlayerPrefs.SetFloat("s_scaleFactor",Const.ScaleFactor);
 		PlayerPrefsX.SetBool("s_sirena",Const.SoundSiren);
-		PlayerPrefsX.SetBool("s_collision",Const.SoundCollusion);
+		PlayerPrefsX.SetBool("s_collision",Const.SoundCollision);
 		PlayerPrefsX.SetBool("s_sellect",Const.SoundSelect);
 		PlayerPrefsX.SetBool("s_effects",Const.Effects);
 		PlayerPrefs.SetInt("s_quality",Const.QualityLevel);

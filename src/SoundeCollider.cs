@@ -14,7 +14,7 @@ public class SoundeCollider : MonoBehaviour {
 
 	void OnCollisionEnter2D(Collision2D coll) {
 		float r = Random.Range(0.7f,1.3f);
-		if (Const.SoundCollusion) {
+		if (Const.SoundCollision) {
 			AU.pitch = r;
 			AU.Play();
 		}

@@ -480,7 +480,7 @@ public class eyeLogic : MonoBehaviour {
 		// Only the first 2 impacts per ball play a sound, so a settling pile stays quiet.
 		if (coll.gameObject.name == "Floor") {
 			shpere = action.down;
-			if (countColl < 2 && Const.SoundCollusion) {
+			if (countColl < 2 && Const.SoundCollision) {
 				m_CollShperes.PlayAudio (3, .3F);	
 				countColl++;
 			}
@@ -489,19 +489,19 @@ public class eyeLogic : MonoBehaviour {
 			shpere = action.down;
 						if(bonus == Bonus.bomb2 && GetComponent<Rigidbody2D>() != null)
 						{
-							if(GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 10 && Const.SoundCollusion){
+							if(GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 10 && Const.SoundCollision){
 							m_Sounds.PlayAudio (4, .2F);
 							}
 						}
 						if(bonus == Bonus.black && GetComponent<Rigidbody2D>() != null)
 						{
-							if(GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 10 && Const.SoundCollusion){
+							if(GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 10 && Const.SoundCollision){
 							m_Sounds.PlayAudio (10, .2F);
 							}
 						}
 						// The impact volume falls as the ball sits higher: .3 below y 0, down to
 						// .02 under y 6, and silent from y 6 up.
-						if (countColl < 2 && Const.SoundCollusion) {
+						if (countColl < 2 && Const.SoundCollision) {
 								if (bonus != Bonus.bomb2 && bonus != Bonus.black) {
 										if (this.gameObject.transform.position.y < 0) {
 												m_CollShperes.PlayAudio (.3F);

@@ -22,7 +22,7 @@ public class MenuTests
 
 		Play.Start(Host.PrefsPath);
 		Assert.Equal(0.5f, Const.volumeFx);
-		Assert.False(Const.SoundSiren || Const.SoundCollusion || Const.SoundSelect || Const.Effects);
+		Assert.False(Const.SoundSiren || Const.SoundCollision || Const.SoundSelect || Const.Effects);
 		Assert.Equal(1, Const.QualityLevel);
 		Assert.Equal(0.3f, Play.Get<Slider>("s_volMusic").value, 3);
 		Assert.True(Play.Get<Toggle>("Quality1").isOn);
