@@ -18,7 +18,7 @@ public static class Scenes
 	public static void Start(string prefsPath)
 	{
 		Host.Reset(prefsPath);
-		Host.AddScene("start", () => Obj("tesss").AddComponent<tesss>());
+		Host.AddScene("start", () => Obj("tesss").AddComponent<LevelLoader>());
 		Host.AddScene("main", BuildMain);
 		GameObject help = UI("HelpPrefab", null);
 		help.AddComponent<Canvas>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class tesss : MonoBehaviour {
+public class LevelLoader : MonoBehaviour {
 
 	/// <summary>
 	/// Survives scene loads; golVL loads the scene at build index 1.
