@@ -81,8 +81,8 @@ public class Generator : MonoBehaviour
 		{                       
 			// In portrait the bonus shrinks as the screen gets taller: at 16:9 (ratio 1.777) p is
 			// about 0, and at 2:1 p is 100 - 113 = -13, which lowers both speed and limit.
-			float p = 100 - procent(1.77f, ((float)Screen.height / (float) Screen.width));
-			Debug.Log(Screen.height + "/" + Screen.width + "=" + (float)Screen.height / (float) Screen.width);
+			float p = 100 - procent(1.77f, ((float)Screen.height / Screen.width));
+			Debug.Log(Screen.height + "/" + Screen.width + "=" + (float)Screen.height / Screen.width);
 			float w = speedGen * p / 100;
 			float sphereLimit = SphereLimit * p / 100;
 			// Each call adds to SphereLimit again, so calling this method twice compounds the
@@ -96,8 +96,8 @@ public class Generator : MonoBehaviour
 		} else {
 			// In landscape p is the full percentage, not 100 minus it: a 16:9 screen gives p of
 			// about 100, so speedGen and SphereLimit roughly double.
-			float p = procent(1.77f, ((float)Screen.width / (float) Screen.height));
-			Debug.Log(Screen.height + "/" + Screen.width + "=" + (float)Screen.height / (float) Screen.width);
+			float p = procent(1.77f, ((float)Screen.width / Screen.height));
+			Debug.Log(Screen.height + "/" + Screen.width + "=" + (float)Screen.height / Screen.width);
 			float w = speedGen * p / 100;
 			float sphereLimit = SphereLimit * p / 100;
 			SphereLimit = SphereLimit + (int) sphereLimit;
